@@ -355,6 +355,8 @@ public class EventHandlerHUD : SingletonForScripts<EventHandlerHUD>
     public void UpdateHealthEnemy(float currentHealth, float maxHealth)
     {
         float ratio = currentHealth / maxHealth;
+        enemy_health_bar.SetActive(true);
+        enemyHealthBar.fillAmount = ratio;
     }
 
     //Called on awake, turn on and off sounds and plays game play background sound
