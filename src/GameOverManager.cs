@@ -41,7 +41,8 @@ public class GameOverManager : MonoBehaviour
     {
         if (GameManager.Instance.GetCurrentGameState() == GameManager.GameState.CAMERAROTATION)
         {
-            // Nothing runs in CAMERAROTATION until reviveFailed is true; LevelComplete2 sets it.
+            // Nothing runs in CAMERAROTATION until reviveFailed is true; LevelComplete2 and
+            // LevelFail2 set it.
             if (reviveFailed == true)
             {
                 Variables.isLevelComplete = true;
@@ -229,6 +230,8 @@ public class GameOverManager : MonoBehaviour
             }
 
             state = LevelState.LEVELFAIL;
+            // No revive is offered, so Update goes on to the fail screen.
+            reviveFailed = true;
 
             StartCoroutine(cameraFail());
 
