@@ -52,6 +52,19 @@ public class RulesTutorialDetectionLevelsTests
         Assert.True(Play.Refs._eventHandlerHUD.TailAttack.activeSelf);
     }
 
+    [Fact]
+    public void GrabFinishesAndSavesTheLevel2Tutorial()
+    {
+        Begin(2, false);
+        PlayerPrefs.SetInt("IsTutorialFinished", 0);
+        Play.Put("Tutorial Human", 0f, 6f);
+        Play.Do("call Robo TwinAttackStart", "call HUD GrabButton");
+        Assert.Equal(2, Play.Refs.RoboAnimator.GetInteger("superattack"));
+        Assert.True(UserPrefs.isTutorialFinished);
+        Assert.Equal(1, PlayerPrefs.GetInt("IsTutorialFinished"));
+        Assert.True(Play.Refs._eventHandlerHUD.MissleFire.GetComponent<Button>().enabled);
+    }
+
     // STOMP by the stomp button, KILL by robot attack 3 (the level 2 tutorial plays it directly), HIT by the clip event.
     [Theory]
     [InlineData(1, true, "call HUD StompAttack", true, true)]
