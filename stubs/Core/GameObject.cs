@@ -162,11 +162,6 @@ namespace UnityEngine
         public T GetComponentInChildren<T>() { return gameObject.GetComponentInChildren<T>(); }
         public T[] GetComponentsInChildren<T>() { return gameObject.GetComponentsInChildren<T>(); }
         public T GetComponentInParent<T>() { return gameObject.GetComponentInParent<T>(); }
-
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            gameObject.SendMessage(methodName, value, options);
-        }
     }
 
     public class Behaviour : Component
