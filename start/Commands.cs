@@ -1,7 +1,6 @@
 using System;
 using System.Globalization;
 using System.Linq;
-using System.Reflection;
 using System.Text;
 using UnityEngine;
 using UnityStandardAssets.CrossPlatformInput;
@@ -83,7 +82,8 @@ public static class Commands
         return GameObject.Find(name) ?? GameObject.Find(name + "(Clone)");
     }
 
-    // A button press or an engine message, sent as SendMessage does.
+    // A button press or an engine message, sent as SendMessage does: ARG is a number, else the
+    // active object of that name, else the word itself. The engine says when nothing receives it.
     static string Call(string objectName, string method, string arg)
     {
         GameObject target = Named(objectName);
@@ -91,50 +91,15 @@ public static class Commands
         {
             return "no active object named " + objectName;
         }
-        MethodInfo receiver = target.GetComponents<MonoBehaviour>()
-            .SelectMany(m => Hierarchy(m.GetType()))
-            .SelectMany(t => t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-            .FirstOrDefault(m => m.Name == method && m.GetParameters().Length == (arg == null ? 0 : 1));
-        if (receiver == null)
-        {
-            return objectName + " has no method " + method + (arg == null ? "()" : "(ARG)");
-        }
         object value = null;
+        float number;
         if (arg != null)
         {
-            Type type = receiver.GetParameters()[0].ParameterType;
-            float number;
-            if (type == typeof(GameObject))
-            {
-                value = Named(arg);
-                if (!(GameObject)value)
-                {
-                    return "no active object named " + arg;
-                }
-            }
-            else if (type == typeof(string))
-            {
-                value = arg;
-            }
-            else if (Number(arg, out number))
-            {
-                value = Convert.ChangeType(number, type, CultureInfo.InvariantCulture);
-            }
-            else
-            {
-                return method + " takes a number";
-            }
+            GameObject named = Named(arg);
+            value = Number(arg, out number) ? number : named ? (object)named : arg;
         }
-        target.SendMessage(method, value, SendMessageOptions.DontRequireReceiver);
+        target.SendMessage(method, value);
         return null;
-    }
-
-    static System.Collections.Generic.IEnumerable<Type> Hierarchy(Type type)
-    {
-        for (; type != null && type != typeof(MonoBehaviour); type = type.BaseType)
-        {
-            yield return type;
-        }
     }
 
     static string Spawn(string path, Vector3? position)
