@@ -3,6 +3,7 @@ using System.Globalization;
 using System.Linq;
 using System.Text;
 using UnityEngine;
+using UnityEngine.UI;
 using UnityStandardAssets.CrossPlatformInput;
 
 // The player's input as typed commands: wait, stick, swipe, call, spawn and show.
@@ -82,14 +83,37 @@ public static class Commands
         return GameObject.Find(name) ?? GameObject.Find(name + "(Clone)");
     }
 
+    // The button that a HUD tap goes through, as EventHandlerHUD's comments name it; null for
+    // the other taps.
+    static GameObject HudButton(EventHandlerHUD hud, string method)
+    {
+        switch (method)
+        {
+            case "Transform": return hud.transformationButton;
+            case "StompAttack": return hud.StompAttackBtn;
+            case "HeavyAttack": return hud.MissleFire;
+            case "LightAttack": return hud.GunFire;
+            case "BulletFire": return hud.FireAttack;
+            case "CrocBiteAttack": return hud.biteAttackBtn;
+        }
+        return null;
+    }
+
     // A button press or an engine message, sent as SendMessage does: ARG is a number, else the
     // active object of that name, else the word itself. The engine says when nothing receives it.
+    // A tap on a HUD button that the game has turned off does nothing.
     static string Call(string objectName, string method, string arg)
     {
         GameObject target = Named(objectName);
         if (!target)
         {
             return "no active object named " + objectName;
+        }
+        EventHandlerHUD hud = target.GetComponent<EventHandlerHUD>();
+        GameObject button = hud ? HudButton(hud, method) : null;
+        if (button && !button.GetComponent<Button>().enabled)
+        {
+            return "the " + button.name + " button is turned off";
         }
         object value = null;
         float number;

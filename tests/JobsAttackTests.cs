@@ -75,6 +75,10 @@ public class JobsAttackTests
         Play.Do("call HUD SimpleAttack", "wait 0.1");
         Assert.Equal(1, Play.Refs.RoboAnimator.GetInteger("attack"));
         Assert.Equal(26.6f, Play.Refs._playerAttackController.Head.localEulerAngles.y, 0.5f);
+        // Attack 1's clip ends the attack, so the next one still strikes.
+        human = Play.Put("Human_Far", 0f, 1.5f);
+        Play.Do("wait 1", "call HUD SimpleAttack", "wait 1.1");
+        Assert.False(human);
     }
 
     [Fact]
@@ -87,7 +91,12 @@ public class JobsAttackTests
         Assert.InRange(hud.stomp_attack_timer.fillAmount, 0.75f, 0.9f);
         Assert.Equal("Untagged", GameObject.Find("Bench").tag);
         Assert.True(Variables.points > 0);
-        Play.Do("wait 5");
+        // A tap during the cooldown goes nowhere.
+        GameObject robot = Play.Put("Robot-4", 4f, 0f);
+        Assert.Contains("button is turned off", Play.Do("call HUD StompAttack", "wait 1"));
+        Assert.Equal(100, robot.GetComponent<EnemyHealthController>().health);
+        Assert.InRange(hud.stomp_attack_timer.fillAmount, 0.7f, 0.8f);
+        Play.Do("wait 4");
         Assert.False(hud.StompAttackBtn.GetComponent<Button>().enabled);
         Play.Do("wait 2.5");
         Assert.True(hud.StompAttackBtn.GetComponent<Button>().enabled);

@@ -31,6 +31,9 @@ public class JobsCombatTests
         Play.Do("wait 0.1", "call Robo TwinAttackStart");
         GameObject lion = Play.Find("LionClone(Clone)");
         Assert.Equal(lion.transform.Find("EmptyBody"), Object.FindObjectOfType<SmoothFollowNew>().target);
+        Play.Do("call Robo Spell2AttackEffect");
+        Assert.Same(Play.Refs._playerAttackController.Spell2AttackTarget, Play.Get<EffectSettings>("Spell2Attack(Clone)").Target);
+        Assert.False(Variables.isAttack);
         Play.Do("wait 0.5", "call Robo TwinAttackEnd");
         Assert.False(lion);
         Assert.Equal(8, Variables.points);
