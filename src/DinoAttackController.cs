@@ -91,6 +91,7 @@ public class DinoAttackController : MonoBehaviour
 		SingletonForScripts<References>.Instance.DragonAnimator.SetInteger ("attack", 0);
 		// The reset also applies the stomp-type area attack with range 3.
 		AttackTarget (3);
+		turn = true;
 	}
 	// Use this for Attack if player have Robot
 	public void BiteAttack()
@@ -151,6 +152,7 @@ public class DinoAttackController : MonoBehaviour
 			victum.parent = null;
 		} 
 		AttackTarget (3);
+		turn = true;
 	}
 
 

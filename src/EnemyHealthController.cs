@@ -18,11 +18,15 @@ public class EnemyHealthController : MonoBehaviour
 
     public void ReduceHealthEnemy(int damage)
     {
+        // A dead robot takes no more strikes: respawn and scoring run once, and its bar stays off.
+        if (dead)
+        {
+            return;
+        }
         health -= damage;
         SingletonForScripts<References>.Instance._eventHandlerHUD.enemy_health_bar.SetActive(true);
         SingletonForScripts<References>.Instance._eventHandlerHUD.setEnemyHealth(health, totalHealth);
-        // The dead flag makes sure respawn and scoring run once.
-        if (health <= 0 && !dead)
+        if (health <= 0)
         {
             dead = true;
             SingletonForScripts<References>.Instance.ReInstantiateNpc(gameObject.name.Replace("(Clone)", string.Empty));

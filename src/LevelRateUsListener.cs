@@ -30,6 +30,7 @@ public class LevelRateUsListener : MonoBehaviour
             SingeltonBase<GAManager>.Instance.LogDesignEvent("RateUS:Never");
             Destroy(GameObject.FindWithTag("RateUs"));
             UserPrefs.isRatesUS = true;
+            SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.LEVELCOMPLETIONSOUND, GameManager.GameState.LEVELCOMPLETE);
         }
         else if (name.Equals("btn_Later"))
         {

@@ -139,6 +139,14 @@ public class JobsAttackTests
         Play.Do("wait 1.1");
         Assert.False(human);
         Assert.Equal(0, Play.Refs.DragonAnimator.GetInteger("attack"));
+        // A pounce out of striking reach freezes its target, then lets it go for the next attack.
+        Play.Put("Human_Female", 0f, -40f);
+        GameObject far = Play.Put("Human_Far", 0f, 18f);
+        Play.Do("call HUD BulletFire", "wait 1.1");
+        Assert.True(far);
+        GameObject near = Play.Put("Human_Female", 0f, 2f);
+        Play.Do("call HUD CrocBiteAttack");
+        Assert.Same(Play.Refs._DinoAttackController.headOfCroc, near.transform.parent);
     }
 
     [Fact]
@@ -179,5 +187,8 @@ public class JobsAttackTests
         Play.Do("wait 0.2");
         Assert.Null(robot.transform.parent);
         Assert.Equal(50, robot.GetComponent<EnemyHealthController>().health);
+        // The survivor is let go, so the next bite takes it again.
+        Play.Do("call HUD CrocBiteAttack", "wait 1.6");
+        Assert.False(robot);
     }
 }

@@ -150,7 +150,11 @@ public class JobsCombatTests
         Assert.Equal(15, Variables.points);
         Assert.False(Play.Refs._eventHandlerHUD.enemy_health_bar.activeSelf);
         Play.Do("wait 10");
-        Assert.True(GameObject.Find("Robot-4(Clone)"));
+        // A stomp reaches it twice; killed by the first strike, it takes no second one.
+        robot = Play.Put("Robot-4(Clone)", 0f, 1f);
+        Play.Do("call Robo HitEnemy", "call Robo SimpleStomp", "wait 0.1");
+        Assert.False(robot);
+        Assert.False(Play.Refs._eventHandlerHUD.enemy_health_bar.activeSelf);
     }
 
     [Fact]

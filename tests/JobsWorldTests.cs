@@ -132,6 +132,10 @@ public class JobsWorldTests
         Assert.Equal(GameManager.GameState.LEVELCOMPLETE, Play.State);
         Assert.False(GameObject.FindWithTag("RateUs"));
         Assert.True(GameObject.FindWithTag("LevelComplete"));
+        GameManager.Instance.ChangeState(GameManager.GameState.RATEUS);
+        Play.Do("wait 0.1", "call btn_Never BtnOnClick", "wait 0.1");
+        Assert.Equal(GameManager.GameState.LEVELCOMPLETE, Play.State);
+        Assert.False(GameObject.FindWithTag("RateUs"));
     }
 
     [Fact]
