@@ -30,12 +30,12 @@ public class HealthController : MonoBehaviour {
                     Instantiate(Resources.Load("Effects/BulletEffect"), transform.position + new Vector3(0f,1.5f,0f), Quaternion.identity);
             }
             // Damage applies only while health is above zero, so health can go negative (1 - 1.8 =
-            // -0.8). Death then runs on every later hit.
+            // -0.8). Death runs on the hit that uses it up and on every later hit.
             if (health > 0)
             {
                 health -= 1.8f;
             }
-            else
+            if (health <= 0)
             {
                 Death();
             }
@@ -127,7 +127,7 @@ public class HealthController : MonoBehaviour {
         {
             health -= amountReduce;
         }
-        else
+        if (health <= 0)
         {
             Death();
         }
@@ -148,7 +148,7 @@ public class HealthController : MonoBehaviour {
                 Invoke("ResetHit", 2f);
             }
         }
-        else
+        if (health <= 0)
         {
             Death();
         }

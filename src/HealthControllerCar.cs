@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Car health with the same rule: health drops only while above zero, and Death runs on the next
-/// hit after that.
+/// Car health with the same rule: health drops only while above zero, and Death runs on the hit
+/// that uses it up and on every later hit.
 /// </summary>
 public class HealthControllerCar : MonoBehaviour {
     public float health;
@@ -33,7 +33,7 @@ public class HealthControllerCar : MonoBehaviour {
             {
                 health -= 1.8f;
             }
-            else
+            if (health <= 0)
             {
                 Death();
             }
@@ -95,7 +95,7 @@ public class HealthControllerCar : MonoBehaviour {
         {
             health -= amountReduce;
         }
-        else
+        if (health <= 0)
         {
             Death();
         }
@@ -138,7 +138,7 @@ public class HealthControllerCar : MonoBehaviour {
                 // A trigger hit always takes exactly 1 point, whatever the level.
                 health--;
             }
-            else
+            if (health <= 0)
             {
                 Death();
             }
@@ -188,7 +188,7 @@ public class HealthControllerCar : MonoBehaviour {
         {
             health -= amountReduce;
         }
-        else
+        if (health <= 0)
         {
             Death();
         }

@@ -118,7 +118,10 @@ public class NPCSuperVillian : MonoBehaviour {
 			if (!player_health_controller) {
 				player_health_controller = SingletonForScripts<References>.Instance.player.GetComponent<HealthController>();
 			}
-			player_health_controller.ReducePlayerHealth();
+			// A car player has no HealthController: its blow comes from PlayerGotHitAnimAndDecreaseHealth.
+			if (player_health_controller) {
+				player_health_controller.ReducePlayerHealth();
+			}
 
 			attack_time = 3f;
 			animator.SetBool("isAttack", true);

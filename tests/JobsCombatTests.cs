@@ -90,7 +90,7 @@ public class JobsCombatTests
         Play.Do("wait 0.1");
         Hits.Shoot(false);
         Assert.Equal(0.91f, Play.Refs._eventHandlerHUD.playerHealthBar.fillAmount, 3);
-        for (int i = 0; i < 12; i++)
+        for (int i = 0; i < 11; i++)
         {
             Hits.Shoot(false);
         }
@@ -209,9 +209,12 @@ public class JobsCombatTests
     public void CarPlayerLosesHealthToBullet()
     {
         Play.Level(0);
-        HealthControllerCar car = Hits.Car(20f);
+        HealthControllerCar car = Hits.Car(2f);
         Play.Do("wait 0.1");
         Hits.Shoot(false);
-        Assert.Equal(18.2f, car.health, 3);
+        Assert.Equal(0.2f, car.health, 3);
+        Assert.Equal(GameManager.GameState.GAMEPLAY, Play.State);
+        Hits.Shoot(false);
+        Assert.Equal(GameManager.GameState.CAMERAROTATION, Play.State);
     }
 }

@@ -13,9 +13,10 @@ static class Hits
         Play.Do("wait 0.04");
     }
 
-    // The start has no car player: the player gets the car's health as its scene would give it.
+    // The start has no car player: the player becomes one, the car's health in place of its own.
     public static HealthControllerCar Car(float health)
     {
+        UnityEngine.Object.Destroy(Play.Refs._playerHealthController);
         HealthControllerCar car = Play.Refs.player.gameObject.AddComponent<HealthControllerCar>();
         car.health = health;
         return car;
@@ -103,26 +104,7 @@ public class RulesScoreDamageTests
         // The blow's clip event follows the villain's strike, which starts after 10 s.
         Play.Do("wait 10.1", "call ThunderMan-SuperVillian PlayerGotHitAnimAndDecreaseHealth");
         Assert.Equal(20f - damage, car.health, 3);
-    }
-
-    [Theory]
-    [InlineData(false, 12)]
-    [InlineData(true, 1)]
-    public void DeathComesOnlyOnTheHitAfterHealthIsUsedUp(bool car, int hits)
-    {
-        Play.Level(0);
-        if (car)
-        {
-            Hits.Car(1f);
-        }
-        Play.Do("wait 0.1");
-        for (int i = 0; i < hits; i++)
-        {
-            Hits.Shoot(car);
-        }
-        Assert.Equal(GameManager.GameState.GAMEPLAY, Play.State);
-        Hits.Shoot(car);
-        Assert.Equal(GameManager.GameState.CAMERAROTATION, Play.State);
+        Assert.True(Play.Get<Animator>("ThunderMan-SuperVillian").GetBool("isAttack"));
     }
 
     [Theory]
