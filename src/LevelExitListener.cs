@@ -97,6 +97,7 @@ public class LevelExitListener : MonoBehaviour
         SingeltonBase<AdsManager>.Instance.ShowAdOnLevelEnd();
         SingeltonBase<GameManager>.Instance.ChangeState( GameManager.SoundState.BUTTONCLICKSOUND );
         manager.GetComponent<PauseResume>().UnFreeze();
+        manager.GetComponent<PauseResume>().resumeGame();
         Destroy( GameObject.FindWithTag( "LevelExit" ) );
         // The loading screen is spawned before the scene load starts so that it covers the
         // transition.
@@ -126,6 +127,7 @@ public class LevelExitListener : MonoBehaviour
 
         SingeltonBase<AdsManager>.Instance.ShowAdOnLevelEnd();
         manager.GetComponent<PauseResume>().UnFreeze();
+        manager.GetComponent<PauseResume>().resumeGame();
         SingeltonBase<GameManager>.Instance.ChangeState( GameManager.SoundState.NONE );
         SingletonForScripts<References>.Instance._eventHandlerHUD.StopEverything();
         // Application.LoadLevel only swaps the scene at the end of this frame, so the state change
@@ -140,11 +142,12 @@ public class LevelExitListener : MonoBehaviour
     {
         Time.timeScale = 1f;
         if ( UserPrefs.isSound ) {
-            SingeltonBase<SoundManager>.Instance.UnMuteMusic();
+            SingeltonBase<SoundManager>.Instance.UnMuteSound();
         }
 
-        SingeltonBase<SoundManager>.Instance.UnMuteMusic();
-        SingeltonBase<SoundManager>.Instance.UnMuteSound();
+        if ( UserPrefs.isMusic ) {
+            SingeltonBase<SoundManager>.Instance.UnMuteMusic();
+        }
 
         // Any other button name only gets the unmuting above.
         if ( this.name.Equals( "btn_Resume" ) || this.name.Equals( "btn_Cancel" ) ) {
@@ -168,9 +171,9 @@ public class LevelExitListener : MonoBehaviour
         } else if ( this.name.Equals( "btn_Home" ) ) {
             SingeltonBase<AdsManager>.Instance.ShowAdOnLevelEnd();
             manager.GetComponent<PauseResume>().UnFreeze();
+            manager.GetComponent<PauseResume>().resumeGame();
             SingeltonBase<GameManager>.Instance.ChangeState( GameManager.SoundState.NONE );
-            // Music and sound were just unmuted above regardless of settings, so here the player's
-            // preferences are applied again before leaving for the menu.
+            // The player's preferences are applied again before leaving for the menu.
             if ( UserPrefs.isSound ) {
                 SingeltonBase<SoundManager>.Instance.UnMuteSound();
             } else {

@@ -30,6 +30,8 @@ public class LevelRateUsListener : MonoBehaviour
             SingeltonBase<GAManager>.Instance.LogDesignEvent("RateUS:Never");
             Destroy(GameObject.FindWithTag("RateUs"));
             UserPrefs.isRatesUS = true;
+            UserPrefs.Save();
+            GameObject.FindWithTag("Manager").GetComponent<PauseResume>().resumeGame();
             SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.LEVELCOMPLETIONSOUND, GameManager.GameState.LEVELCOMPLETE);
         }
         else if (name.Equals("btn_Later"))
@@ -46,6 +48,7 @@ public class LevelRateUsListener : MonoBehaviour
             {
                 SingeltonBase<SoundManager>.Instance.UnMuteMusic();
             }
+            GameObject.FindWithTag("Manager").GetComponent<PauseResume>().resumeGame();
 
             SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.LEVELCOMPLETIONSOUND, GameManager.GameState.LEVELCOMPLETE);
         }
@@ -53,6 +56,7 @@ public class LevelRateUsListener : MonoBehaviour
         {
             SingeltonBase<GAManager>.Instance.LogDesignEvent("RateUS:Cancel");
             Destroy(GameObject.FindWithTag("RateUs"));
+            GameObject.FindWithTag("Manager").GetComponent<PauseResume>().resumeGame();
             SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.LEVELCOMPLETIONSOUND, GameManager.GameState.LEVELCOMPLETE);
         }
         else if (name.Equals("btn_Review"))
@@ -101,6 +105,7 @@ public class LevelRateUsListener : MonoBehaviour
         {
             SingeltonBase<SoundManager>.Instance.UnMuteMusic();
         }
+        GameObject.FindWithTag("Manager").GetComponent<PauseResume>().resumeGame();
         UserPrefs.isRatesUS = true;
         SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.LEVELCOMPLETIONSOUND, GameManager.GameState.LEVELCOMPLETE);
         // Destroy takes effect at the end of the frame, so the state change above still runs

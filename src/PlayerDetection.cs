@@ -32,13 +32,14 @@ public class PlayerDetection : MonoBehaviour
         }
    }
     /// <summary>
-    /// Start runs after Awake, so agents begin running until the player leaves the trigger.
+    /// Start runs after Awake and keeps its walk, so agents run only once the player enters the
+    /// trigger.
     /// </summary>
     private void Start()
     {
-        anim.SetBool("Run", true);
-        anim.SetBool("Walk", false);
-        agent.speed = RunSpeed;
+        anim.SetBool("Run", false);
+        anim.SetBool("Walk", true);
+        agent.speed = WalkSpeed;
     }
     private void OnTriggerEnter(Collider Collide)
    {

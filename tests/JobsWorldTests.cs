@@ -42,6 +42,7 @@ public class JobsWorldTests
         Vector3 start = male.transform.position;
         Play.Do("wait 1");
         Assert.True(Apart("Human_Male", start) > 1f);
+        Assert.Equal(2f, male.speed);
         Assert.False(far.GetComponent<NavMeshAgent>().enabled);
         Play.Put("Human_Male", 0f, 2.5f);
         Play.Do("wait 0.1");
@@ -132,10 +133,15 @@ public class JobsWorldTests
         Assert.Equal(GameManager.GameState.LEVELCOMPLETE, Play.State);
         Assert.False(GameObject.FindWithTag("RateUs"));
         Assert.True(GameObject.FindWithTag("LevelComplete"));
+        Assert.False(AudioListener.pause);
+        UserPrefs.isRatesUS = false;
+        UserPrefs.Save();
         GameManager.Instance.ChangeState(GameManager.GameState.RATEUS);
         Play.Do("wait 0.1", "call btn_Never BtnOnClick", "wait 0.1");
         Assert.Equal(GameManager.GameState.LEVELCOMPLETE, Play.State);
         Assert.False(GameObject.FindWithTag("RateUs"));
+        Assert.False(AudioListener.pause);
+        Assert.Equal(1, PlayerPrefs.GetInt("IsRatesUS", 0));
     }
 
     [Fact]

@@ -20,6 +20,7 @@ public class RulesDialogsTests
     [Theory]
     [InlineData("btn_Resume", "OnResumeClick")]
     [InlineData("btn_Cancel", "OnCancelClick")]
+    [InlineData("btn_Resume", "BtnOnClick")]
     public void ResumeAndCancelPlayOnWithTheSavedSoundSettings(string button, string method)
     {
         Paused();
@@ -40,6 +41,7 @@ public class RulesDialogsTests
         Play.Do("call btn_Restart OnRestartClick", "wait 0.2");
         Assert.False(GameObject.FindWithTag("LevelExit"));
         Assert.Equal(1f, Time.timeScale);
+        Assert.False(AudioListener.pause);
         Assert.True(MenuManager.loadingCalled);
         Assert.False(Sound.BackgroundSoundSource.mute);
         Assert.Equal(0.9f, Play.Get<Image>("LoadingBar").fillAmount, 3);
@@ -77,6 +79,7 @@ public class RulesDialogsTests
         Assert.False(GameObject.FindWithTag("Hud"));
         Assert.Equal(GameManager.GameState.MAINMENU, Play.State);
         Assert.Equal(1f, Time.timeScale);
+        Assert.False(AudioListener.pause);
         Assert.True(Sound.EffectsSoundSource.mute);
         Assert.False(Sound.BackgroundSoundSource.mute);
     }
