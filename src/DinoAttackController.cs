@@ -366,6 +366,8 @@ public class DinoAttackController : MonoBehaviour
 	// Use this to Set Parent of Empty body
 	public void SetEmptyBodyParent()
 	{
+		emptybodylastPosition = EmptyBody.transform.localPosition;
+		emptybodylastRotation = EmptyBody.transform.localEulerAngles;
 		EmptyBody.SetParent (BodyParent);
 	}
 
@@ -378,8 +380,8 @@ public class DinoAttackController : MonoBehaviour
 	}
 	void LateUpdate()
 	{
-		// After facing the target, the held collider is cleared, so the next attack searches
-		// again.
+		// The dragon faces a target that is still there, then the held collider is cleared, so the
+		// next attack searches again.
 		if (turn) {
 			if (CurrrentCollider != null) {
 				if (CurrrentCollider.CompareTag ("Enemy") || CurrrentCollider.CompareTag ("Robot") || CurrrentCollider.CompareTag ("TrafficCar") || CurrrentCollider.CompareTag("SuperVillian")) {
@@ -390,17 +392,19 @@ public class DinoAttackController : MonoBehaviour
 					transform.parent.localEulerAngles = new Vector3 (-Rotation.eulerAngles.z, Rotation.eulerAngles.y, Rotation.eulerAngles.x);
 					transform.parent.transform.LookAt (CurrrentCollider.gameObject.transform);
 					transform.parent.localEulerAngles = new Vector3 (0, transform.parent.localEulerAngles.y, 0);
-					turn = false;
-					CurrrentCollider = null;
 				}
 			}
+			turn = false;
+			CurrrentCollider = null;
 		}
 	}
 
 	public void KillEnemy()
 	{
-		// CurrrentCollider must be non-null here, or the tag check throws.
-		if (CurrrentCollider.gameObject.CompareTag ("SuperVillian")) {
+		// A pounce with nothing in range holds no target: it only releases the attack lock.
+		if (CurrrentCollider == null) {
+			Variables.isAttack = false;
+		} else if (CurrrentCollider.gameObject.CompareTag ("SuperVillian")) {
 			CurrrentCollider.gameObject.GetComponent<NPCSuperVillian>().ReduceHeath(50);
 			CurrrentCollider.gameObject.GetComponent<Animator>().SetBool("GotHit",true);
 

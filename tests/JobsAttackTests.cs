@@ -144,9 +144,15 @@ public class JobsAttackTests
         GameObject far = Play.Put("Human_Far", 0f, 18f);
         Play.Do("call HUD BulletFire", "wait 1.1");
         Assert.True(far);
+        Play.Put("Human_Far", 0f, 10f);
+        Play.Do("call HUD BulletFire", "wait 1.1");
+        Assert.False(far);
         GameObject near = Play.Put("Human_Female", 0f, 2f);
         Play.Do("call HUD CrocBiteAttack");
         Assert.Same(Play.Refs._DinoAttackController.headOfCroc, near.transform.parent);
+        // A pounce with nothing in range strikes nothing and throws nothing.
+        Play.Refs.player.position = new Vector3(0f, 0f, 500f);
+        Assert.DoesNotContain("Exception", Play.Do("wait 2", "call HUD BulletFire", "wait 1.1"));
     }
 
     [Fact]
