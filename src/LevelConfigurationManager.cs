@@ -116,8 +116,8 @@ public class LevelConfigurationManager : SingletonForScripts<LevelConfigurationM
     }
     /// <summary>
     /// Picks a random point inside a sphere of radius dist around origin, then snaps it to the
-    /// nearest NavMesh point within dist on area mask 1. With dist 75, both the scatter and the
-    /// search radius are 75.
+    /// nearest NavMesh point within dist on the areas of layermask. With dist 75, both the scatter
+    /// and the search radius are 75.
     /// </summary>
     public Vector3 RandomNavSphere(Vector3 origin, float dist, int layermask)
     {
@@ -128,7 +128,7 @@ public class LevelConfigurationManager : SingletonForScripts<LevelConfigurationM
     
         NavMeshHit navHit;
     
-        NavMesh.SamplePosition(randDirection, out navHit, dist, 1);
+        NavMesh.SamplePosition(randDirection, out navHit, dist, layermask);
     
         return navHit.position;
     }

@@ -102,6 +102,7 @@ public class Player : MonoBehaviour
 			if (y < 0.4f) {
 				SingeltonBase<SoundManager>.Instance.stopRunSound ();
 				SingeltonBase<SoundManager>.Instance.BackgroundSoundSource.volume=0.71f;
+				moveSpeed = 12f;
 			} else if (y >= 0.4f && y < 0.8f) {
 				if(SingletonForScripts<References>.Instance.RoboAnimator.GetCurrentAnimatorStateInfo (0).IsName("MovementBlendTree"))
 				{

@@ -58,7 +58,7 @@ public class PointsManager : MonoBehaviour {
 				{
 					if((Constants.LevelTargetPoints[UserPrefs.currentLevel] - LastPoints)<=0)
 					{
-						points_text.text = "+" + LastPoints;
+						points_text.text = "+" + PointsArray[i];
 					}
 					else
 					{
@@ -93,7 +93,7 @@ public class PointsManager : MonoBehaviour {
 				LastPoints = Variables.points;
 				Variables.points += PointsArray[i];
 				points_text.GetComponent<Animator>().SetTrigger("Play");
-				if(Variables.points >= Constants.LevelTargetPoints[UserPrefs.currentLevel])
+				if(Variables.points >= Constants.LevelTargetPoints[UserPrefs.currentLevel] && LastPoints < Constants.LevelTargetPoints[UserPrefs.currentLevel])
 				{
 					points_text.text = "+" + (Constants.LevelTargetPoints[UserPrefs.currentLevel] - LastPoints);
 				}
@@ -135,7 +135,7 @@ public class PointsManager : MonoBehaviour {
 			LastPoints = Variables.points;
 			Variables.points += score;
 			points_text.GetComponent<Animator>().SetTrigger("Play");
-			if(Variables.points >= Constants.LevelTargetPoints[UserPrefs.currentLevel])
+			if(Variables.points >= Constants.LevelTargetPoints[UserPrefs.currentLevel] && LastPoints < Constants.LevelTargetPoints[UserPrefs.currentLevel])
 			{
 				points_text.text = "+" + (Constants.LevelTargetPoints[UserPrefs.currentLevel] - LastPoints);
 			}

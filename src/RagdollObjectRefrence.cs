@@ -50,9 +50,9 @@ public class RagdollObjectRefrence : MonoBehaviour
 	public void ActivateRagdoll(Vector3 playerPosition, Vector3 humanPosition)
 	{
 		Vector3 vector = playerPosition - humanPosition;
-		// Both x and y are zeroed, so only z remains. For example, player (2,0,5) and human
-		// (0,0,1) give a push of (0,0,-4).
-		vector.x = (vector.y = 0f);
+		// y is zeroed, so the push stays level. For example, player (2,0,5) and human (0,0,1)
+		// give a push of (-2,0,-4).
+		vector.y = 0f;
 		ActivateRagdoll(-vector);
 	}
 

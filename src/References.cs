@@ -455,12 +455,11 @@ public class References : SingletonForScripts<References>
     private IEnumerator DestroyCar(Collider col)
     {
         yield return new WaitForSeconds(4f);
-        Instantiate(Resources.Load("Effects/Explosion"), col.transform.position, Quaternion.identity);
-
         if (!col)
         {
-            StopCoroutine("DestroyCar");
+            yield break;
         }
+        Instantiate(Resources.Load("Effects/Explosion"), col.transform.position, Quaternion.identity);
 
         for (int i = 0; i < col.gameObject.transform.childCount; i++)
         {
@@ -478,10 +477,11 @@ public class References : SingletonForScripts<References>
 
         // With colliders off, the wreck and its pieces no longer rest on anything.
         yield return new WaitForSeconds(4f);
-        if (col)
+        if (!col)
         {
-            col.enabled = false;
+            yield break;
         }
+        col.enabled = false;
 
         for (int i = 0; i < col.gameObject.transform.childCount; i++)
         {

@@ -22,8 +22,8 @@ public class WanderingAI : MonoBehaviour
         if (agent.isActiveAndEnabled)
         {
             // A new point is picked within 1 unit of the destination, or when the agent has no
-            // path.
-            if (Vector3.Distance(transform.position, agent.destination) < 1 || !agent.hasPath)
+            // path and none is being computed.
+            if (Vector3.Distance(transform.position, agent.destination) < 1 || (!agent.pathPending && !agent.hasPath))
             {
                 newPos = RandomNavSphere(transform.position, wanderRadius, -1);
                 agent.SetDestination(newPos);
@@ -39,9 +39,8 @@ public class WanderingAI : MonoBehaviour
 
         randDirection += origin;
         NavMeshHit navHit = new NavMeshHit();
-        // Snaps that point to the nearest navmesh position within dist, searching area mask 1
-        // only.
-        NavMesh.SamplePosition(randDirection, out navHit, dist, 1);
+        // Snaps that point to the nearest navmesh position within dist, on the areas of layermask.
+        NavMesh.SamplePosition(randDirection, out navHit, dist, layermask);
 
         return navHit.position;
     }

@@ -26,6 +26,8 @@ namespace UnityEngine.AI
 
         public bool isOnNavMesh => isActiveAndEnabled;
         public bool hasPath => going;
+        // Straight paths are made at once, so none is ever pending.
+        public bool pathPending => false;
 
         public Vector3 destination
         {
