@@ -43,7 +43,6 @@ public class DinoAttackController : MonoBehaviour
 		// Searches for a new target only when none is held. The sphere has radius 20 and is
 		// centred 2 units ahead of the parent.
 		if (CurrrentCollider == null) {
-			allColliders = null;
 			allColliders = Physics.OverlapSphere (transform.parent.position + transform.parent.forward * 2f, 20);
 			foreach (Collider closeCollider in allColliders) {
 				// The first tagged collider in OverlapSphere's order wins, not the nearest one.
@@ -99,7 +98,6 @@ public class DinoAttackController : MonoBehaviour
 
 		// The bite reaches only 3 units, against 20 for AttackFire.
 		if (CurrrentCollider == null) {
-			allColliders = null;
 			allColliders = Physics.OverlapSphere (transform.parent.position + transform.parent.forward * 2f, 3);
 			foreach (Collider closeCollider in allColliders) {
 				if (closeCollider.CompareTag ("Enemy") || closeCollider.CompareTag ("Robot") || closeCollider.CompareTag ("TrafficCar") || closeCollider.CompareTag ("SuperVillian")) {
@@ -125,11 +123,10 @@ public class DinoAttackController : MonoBehaviour
 
 					SingletonForScripts<References>.Instance.DragonAnimator.SetInteger ("attack", 5);
 
-					Transform PreviousCollidertransform = headOfCroc;
 					// Parenting the victim to the head makes it follow the jaw until ChewAndSpit
 					// releases it.
-					CurrrentCollider.transform.parent = PreviousCollidertransform;
-					GameObject g = (GameObject)Instantiate (stompEffect2, CurrrentCollider.transform.position, Quaternion.identity);
+					CurrrentCollider.transform.parent = headOfCroc;
+					Instantiate (stompEffect2, CurrrentCollider.transform.position, Quaternion.identity);
 					StartCoroutine (ChewAndSpit(CurrrentCollider.transform));
 
 					return;
@@ -323,7 +320,7 @@ public class DinoAttackController : MonoBehaviour
 	#endregion 
 	public void StompEffect()
 	{
-		GameObject distortTexture = Instantiate (stompEffect, stompAttackTransform.position, Quaternion.identity) as GameObject;
+		Instantiate (stompEffect, stompAttackTransform.position, Quaternion.identity);
 	}
 
 	public void TailEffect()

@@ -165,10 +165,9 @@ public class PlayerAttackController : MonoBehaviour
 
     public void Spell2AttackEffect()
     {
-        Vector3 pos = transform.position;
         // The spawned effect is aimed at Spell2AttackTarget through its EffectSettings.
-        GameObject missionStart = Instantiate(effectForSpell2Attack, pos, effectForSpell2Attack.transform.rotation);
-        missionStart.GetComponent<EffectSettings>().Target = Spell2AttackTarget;
+        GameObject spellEffect = Instantiate(effectForSpell2Attack, transform.position, effectForSpell2Attack.transform.rotation);
+        spellEffect.GetComponent<EffectSettings>().Target = Spell2AttackTarget;
         // isAttack is cleared at launch, not when the effect lands, so another attack can start
         // while this one is still in flight.
         Variables.isAttack = false;
@@ -196,9 +195,7 @@ public class PlayerAttackController : MonoBehaviour
     void ThunderStormEffect()
     {
         SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.THUNDERSOUND);
-        Vector3 crackPos = new Vector3(References.Instance.player.position.x,
-            References.Instance.player.position.y, References.Instance.player.transform.position.z);
-        Instantiate(References.Instance.lightningEffect, crackPos, References.Instance.lightningEffect.transform.rotation);
+        Instantiate(References.Instance.lightningEffect, References.Instance.player.position, References.Instance.lightningEffect.transform.rotation);
     }
 
     void FireRainEffect()
@@ -364,8 +361,7 @@ public class PlayerAttackController : MonoBehaviour
     public void AdvancedStomp()
     {
         SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.STOMPSOUND);
-        GameObject crackObj = null;
-        crackObj = (GameObject)Instantiate(Resources.Load("Effects/Electric-Crack"),
+        GameObject crackObj = (GameObject)Instantiate(Resources.Load("Effects/Electric-Crack"),
            transform.position + transform.forward * 4f, Quaternion.identity);
         Destroy(crackObj, 10);
     }
@@ -466,7 +462,6 @@ public class PlayerAttackController : MonoBehaviour
     /// </summary>
     public void CheckAttack()
     {
-        allColliders = null;
         allColliders = Physics.OverlapSphere(transform.position, 2f);
         // Reset so a target from the last attack is not reused, and so the box pass below can tell
         // that the sphere found nothing.
@@ -532,37 +527,31 @@ public class PlayerAttackController : MonoBehaviour
                 }
                 else if (randomIndex == 1)
                 {
+                    CurrrentCollider = col;
+
+                    if (CurrrentCollider.GetComponent<WanderingAI>())
                     {
-
-                        CurrrentCollider = col;
-
-                        if (CurrrentCollider.GetComponent<WanderingAI>())
-                        {
-                            CurrrentCollider.GetComponent<WanderingAI>().enabled = false;
-                        }
-                        if (CurrrentCollider.GetComponent<NavMeshAgent>())
-                        {
-                            CurrrentCollider.GetComponent<NavMeshAgent>().enabled = false;
-                        }
-                        References.Instance.RoboAnimator.SetInteger("attack", 2);
+                        CurrrentCollider.GetComponent<WanderingAI>().enabled = false;
                     }
+                    if (CurrrentCollider.GetComponent<NavMeshAgent>())
+                    {
+                        CurrrentCollider.GetComponent<NavMeshAgent>().enabled = false;
+                    }
+                    References.Instance.RoboAnimator.SetInteger("attack", 2);
                 }
                 else
                 {
+                    CurrrentCollider = col;
+
+                    if (CurrrentCollider.GetComponent<WanderingAI>())
                     {
-
-                        CurrrentCollider = col;
-
-                        if (CurrrentCollider.GetComponent<WanderingAI>())
-                        {
-                            CurrrentCollider.GetComponent<WanderingAI>().enabled = false;
-                        }
-                        if (CurrrentCollider.GetComponent<NavMeshAgent>())
-                        {
-                            CurrrentCollider.GetComponent<NavMeshAgent>().enabled = false;
-                        }
-                        References.Instance.RoboAnimator.SetInteger("attack", 2);
+                        CurrrentCollider.GetComponent<WanderingAI>().enabled = false;
                     }
+                    if (CurrrentCollider.GetComponent<NavMeshAgent>())
+                    {
+                        CurrrentCollider.GetComponent<NavMeshAgent>().enabled = false;
+                    }
+                    References.Instance.RoboAnimator.SetInteger("attack", 2);
                 }
                 break;
             }
@@ -674,7 +663,7 @@ public class PlayerAttackController : MonoBehaviour
 
     public void StompEffect()
     {
-        GameObject stompEffectObj = Instantiate(stompEffect, stompAttackTransform.position, Quaternion.identity) as GameObject;
+        Instantiate(stompEffect, stompAttackTransform.position, Quaternion.identity);
     }
 
     public void RoarSound()

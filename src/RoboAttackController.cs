@@ -91,11 +91,11 @@ public class RoboAttackController : MonoBehaviour {
         // of stompEffectHigh, and both spawn turned -90 degrees on x.
         if (SystemInfo.systemMemorySize < 1600)
         {
-            GameObject stompEffectObj = Instantiate(stompEffect, stompAttackTransform.position, Quaternion.Euler(- 90f, 0, 0)) as GameObject;
+            Instantiate(stompEffect, stompAttackTransform.position, Quaternion.Euler(-90f, 0, 0));
         }
         else
         {
-            GameObject stompEffectObj = Instantiate(stompEffectHigh, stompAttackTransform.position, Quaternion.Euler(-90f, 0, 0)) as GameObject;
+            Instantiate(stompEffectHigh, stompAttackTransform.position, Quaternion.Euler(-90f, 0, 0));
         }
     }
 
