@@ -85,23 +85,13 @@ namespace UnityStandardAssets.Utility
                 // frame closes about 5% of the remaining gap.
                 currentRotationAngle = Mathf.LerpAngle(currentRotationAngle, wantedRotationAngle + RotationY, rotationDamping * Time.deltaTime);
             }
-            if (Free)
-            {
-                currentRotationAngle = currentRotationAngle;
-            }
 
             if (!Free)
             {
                 currentHeight = Mathf.Lerp(currentHeight, wantedHeight, heightDamping * Time.deltaTime);
             }
-            if (Free)
-            {
-                currentHeight = currentHeight;
-            }
 
-            Quaternion currentRotation;
-            currentRotation = new Quaternion();
-            currentRotation = Quaternion.Euler(0, currentRotationAngle, 0);
+            Quaternion currentRotation = Quaternion.Euler(0, currentRotationAngle, 0);
 
             // The camera is set on the target, then pushed back along the eased yaw. At yaw 0 and
             // distance 11, it sits 11 units toward -Z.
