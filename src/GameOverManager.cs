@@ -93,7 +93,7 @@ public class GameOverManager : MonoBehaviour
                             SingletonForScripts<References>.Instance.player.GetComponent<Animator>().SetTrigger("death");
                         }
                         // The HUD is removed now, and the fail screen follows 2.5 s later.
-                        Object.Destroy(GameObject.FindWithTag("Hud"));
+                        Destroy(GameObject.FindWithTag("Hud"));
                         Invoke("ChangeLevelEnd", 2.5f);
                     }
                 }

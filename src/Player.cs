@@ -151,7 +151,7 @@ public class Player : MonoBehaviour
 		}
 		moveDirection = new Vector3(0, 0, y);
 		// Converts local forward into world space, so movement follows the current facing.
-		moveDirection =base.transform.TransformDirection(moveDirection);
+		moveDirection = transform.TransformDirection(moveDirection);
 
 		moveDirection *= moveSpeed;
 		// Removes any vertical part so the controller only slides on the ground plane.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 /// <summary>
 /// Breaks props hit by this object's CharacterController. It shows hit_effects[0] for 0.3 s and
@@ -13,8 +12,6 @@ public class PropsUpdateScore : MonoBehaviour
 
 	private Collider[] allColliders;
 
-	private static Dictionary<string, int> dj;
-
 	private void Start()
 	{
 		timer = 3f;
@@ -26,47 +23,46 @@ public class PropsUpdateScore : MonoBehaviour
 	/// </summary>
 	private void OnControllerColliderHit(ControllerColliderHit collide)
 	{
-		int index = 0;
 		switch (collide.gameObject.tag)
 		{
 		// The second argument is a prop name. Every name used here appears in
 		// PointsManager.targetNames.
 		case "Bench":
-			Destroy(Object.Instantiate(SingletonForScripts<References>.Instance.hit_effects[index], collide.point, Quaternion.identity), 0.3f);
-			SingletonForScripts<References>.Instance.ApplyCollisionEffectProps(collide.collider, "bench", 9, forceValue, base.transform, "Effects/Sparks", true);
+			Destroy(Instantiate(SingletonForScripts<References>.Instance.hit_effects[0], collide.point, Quaternion.identity), 0.3f);
+			SingletonForScripts<References>.Instance.ApplyCollisionEffectProps(collide.collider, "bench", 9, forceValue, transform, "Effects/Sparks", true);
 			break;
 		case "Bush":
-			Destroy(Object.Instantiate(SingletonForScripts<References>.Instance.hit_effects[index], collide.point, Quaternion.identity), 0.3f);
-			SingletonForScripts<References>.Instance.ApplyCollisionEffectProps(collide.collider, "bush", 9, forceValue, base.transform, "Effects/Sparks", true);
+			Destroy(Instantiate(SingletonForScripts<References>.Instance.hit_effects[0], collide.point, Quaternion.identity), 0.3f);
+			SingletonForScripts<References>.Instance.ApplyCollisionEffectProps(collide.collider, "bush", 9, forceValue, transform, "Effects/Sparks", true);
 			break;
 		case "Lights":
-			Destroy(Object.Instantiate(SingletonForScripts<References>.Instance.hit_effects[index], collide.point, Quaternion.identity), 0.3f);
-			SingletonForScripts<References>.Instance.ApplyCollisionEffectProps(collide.collider, "light", 9, forceValue, base.transform, "Effects/Sparks", true);
+			Destroy(Instantiate(SingletonForScripts<References>.Instance.hit_effects[0], collide.point, Quaternion.identity), 0.3f);
+			SingletonForScripts<References>.Instance.ApplyCollisionEffectProps(collide.collider, "light", 9, forceValue, transform, "Effects/Sparks", true);
 			break;
 		// Traffic lights are scored and handled as "light".
 		case "TrafficLights":
-			Destroy(Object.Instantiate(SingletonForScripts<References>.Instance.hit_effects[index], collide.point, Quaternion.identity), 0.3f);
-			SingletonForScripts<References>.Instance.ApplyCollisionEffectProps(collide.collider, "light", 9, forceValue, base.transform, "Effects/Sparks", true);
+			Destroy(Instantiate(SingletonForScripts<References>.Instance.hit_effects[0], collide.point, Quaternion.identity), 0.3f);
+			SingletonForScripts<References>.Instance.ApplyCollisionEffectProps(collide.collider, "light", 9, forceValue, transform, "Effects/Sparks", true);
 			break;
 		case "TrashCans":
-			Destroy(Object.Instantiate(SingletonForScripts<References>.Instance.hit_effects[index], collide.point, Quaternion.identity), 0.3f);
-			SingletonForScripts<References>.Instance.ApplyCollisionEffectProps(collide.collider, "trashCan", 9, forceValue, base.transform, "Effects/Sparks", true);
+			Destroy(Instantiate(SingletonForScripts<References>.Instance.hit_effects[0], collide.point, Quaternion.identity), 0.3f);
+			SingletonForScripts<References>.Instance.ApplyCollisionEffectProps(collide.collider, "trashCan", 9, forceValue, transform, "Effects/Sparks", true);
 			break;
 		case "MailBox":
-			Destroy(Object.Instantiate(SingletonForScripts<References>.Instance.hit_effects[index], collide.point, Quaternion.identity), 0.3f);
-			SingletonForScripts<References>.Instance.ApplyCollisionEffectProps(collide.collider, "mailBox", 9, forceValue, base.transform, "Effects/Sparks", true);
+			Destroy(Instantiate(SingletonForScripts<References>.Instance.hit_effects[0], collide.point, Quaternion.identity), 0.3f);
+			SingletonForScripts<References>.Instance.ApplyCollisionEffectProps(collide.collider, "mailBox", 9, forceValue, transform, "Effects/Sparks", true);
 			break;
 		case "StreetPhone":
-			Destroy(Object.Instantiate(SingletonForScripts<References>.Instance.hit_effects[index], collide.point, Quaternion.identity), 0.3f);
-			SingletonForScripts<References>.Instance.ApplyCollisionEffectProps(collide.collider, "phoneBooth", 9, forceValue, base.transform, "Effects/Sparks", true);
+			Destroy(Instantiate(SingletonForScripts<References>.Instance.hit_effects[0], collide.point, Quaternion.identity), 0.3f);
+			SingletonForScripts<References>.Instance.ApplyCollisionEffectProps(collide.collider, "phoneBooth", 9, forceValue, transform, "Effects/Sparks", true);
 			break;
 		case "Hydrant":
 			// Hydrants spawn no hit effect. They use the water effect and 8 instead of 9.
-			SingletonForScripts<References>.Instance.ApplyCollisionEffectProps(collide.collider, "hydrant", 8, forceValue, base.transform, "Effects/WaterFountain", true);
+			SingletonForScripts<References>.Instance.ApplyCollisionEffectProps(collide.collider, "hydrant", 8, forceValue, transform, "Effects/WaterFountain", true);
 			break;
 		case "Tree":
-			Destroy(Object.Instantiate(SingletonForScripts<References>.Instance.hit_effects[index], collide.point, Quaternion.identity), 0.3f);
-			SingletonForScripts<References>.Instance.ApplyCollisionEffectProps(collide.collider, "tree", 8, forceValue, base.transform, "Effects/Sparks", true);
+			Destroy(Instantiate(SingletonForScripts<References>.Instance.hit_effects[0], collide.point, Quaternion.identity), 0.3f);
+			SingletonForScripts<References>.Instance.ApplyCollisionEffectProps(collide.collider, "tree", 8, forceValue, transform, "Effects/Sparks", true);
 			break;
 		// These tags are recognised but get no reaction from a controller hit.
 		case "SuperVillian":
@@ -83,11 +79,11 @@ public class PropsUpdateScore : MonoBehaviour
 			// Only reacts while _playerController.y exceeds 0.3.
 			if (SingletonForScripts<References>.Instance._playerController.y > 0.3f)
 			{
-				base.transform.LookAt(collide.gameObject.transform);
+				transform.LookAt(collide.gameObject.transform);
 				// Keeps only the yaw, so forward stays horizontal for the knockback direction.
-				base.transform.localEulerAngles = new Vector3(0f, base.transform.localEulerAngles.y, 0f);
-				Destroy(Object.Instantiate(SingletonForScripts<References>.Instance.hit_effects[index], collide.point, Quaternion.identity), 0.3f);
-				SingletonForScripts<References>.Instance.ApplyCollisionEffectEnemy(collide.collider, base.transform.forward, true);
+				transform.localEulerAngles = new Vector3(0f, transform.localEulerAngles.y, 0f);
+				Destroy(Instantiate(SingletonForScripts<References>.Instance.hit_effects[0], collide.point, Quaternion.identity), 0.3f);
+				SingletonForScripts<References>.Instance.ApplyCollisionEffectEnemy(collide.collider, transform.forward, true);
 			}
 			break;
 		}

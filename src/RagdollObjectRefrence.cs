@@ -23,27 +23,27 @@ public class RagdollObjectRefrence : MonoBehaviour
 		}
 		else if (SingeltonBase<GameManager>.Instance.GetCurrentGameState() == GameManager.GameState.CAMERAROTATION)
 		{
-			ragdollRefrence.GetComponentInChildren<Rigidbody>().AddForce(-base.transform.forward * 50f, ForceMode.Impulse);
-			ragdollRefrence.GetComponentInChildren<Rigidbody>().AddForce(base.transform.up * 250f, ForceMode.Impulse);
+			ragdollRefrence.GetComponentInChildren<Rigidbody>().AddForce(-transform.forward * 50f, ForceMode.Impulse);
+			ragdollRefrence.GetComponentInChildren<Rigidbody>().AddForce(transform.up * 250f, ForceMode.Impulse);
 		}
 		else
 		{
-			ragdollRefrence.GetComponentInChildren<Rigidbody>().AddForce(-base.transform.forward * 15f, ForceMode.Impulse);
-			ragdollRefrence.GetComponentInChildren<Rigidbody>().AddForce(base.transform.up * 150f, ForceMode.Impulse);
+			ragdollRefrence.GetComponentInChildren<Rigidbody>().AddForce(-transform.forward * 15f, ForceMode.Impulse);
+			ragdollRefrence.GetComponentInChildren<Rigidbody>().AddForce(transform.up * 150f, ForceMode.Impulse);
 		}
 		if (!isMenu)
 		{
 			// Ragdolls in the menu are kept; in gameplay they are removed after 4 s.
-			Object.Destroy(ragdollRefrence, 4f);
+			Destroy(ragdollRefrence, 4f);
 		}
-		Object.Destroy(base.gameObject);
+		Destroy(gameObject);
 	}
 
 	public GameObject JustActivateRagdoll()
 	{
 		ragdollRefrence.SetActive(true);
 		ragdollRefrence.transform.parent = null;
-		Object.Destroy(base.gameObject);
+		Destroy(gameObject);
 		return ragdollRefrence;
 	}
 
@@ -64,6 +64,6 @@ public class RagdollObjectRefrence : MonoBehaviour
 		// (0,0,-240).
 		ragdollRefrence.GetComponentInChildren<Rigidbody>().AddForce(direction * 60f, ForceMode.Impulse);
 		ragdollRefrence.GetComponentInChildren<Rigidbody>().AddForce(SingletonForScripts<References>.Instance.player.transform.up * 60f, ForceMode.Impulse);
-		Object.Destroy(base.gameObject);
+		Destroy(gameObject);
 	}
 }
