@@ -49,7 +49,7 @@ public class HeliAI : MonoBehaviour {
         {
             SingeltonBase<GameManager>.Instance.ChangeState(GameManager.SoundState.ALIENBULLET2);
         }
-        GameObject gObject = Instantiate(bullet, shootPoint.position, shootPoint.rotation) as GameObject;
+        GameObject gObject = Instantiate(bullet, shootPoint.position, shootPoint.rotation);
         StartCoroutine(disableBullet(gObject));
 	}
 

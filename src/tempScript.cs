@@ -29,7 +29,7 @@ public class tempScript : MonoBehaviour{
             Image spriteRenderer = this.gameObject.GetComponent<Image>();
             // Resizes img2 to match the sprite already on the Image, so an Image with no sprite
             // throws here.
-            img2.Resize((int)(spriteRenderer.sprite.texture.width), (int)(spriteRenderer.sprite.texture.height));
+            img2.Resize(spriteRenderer.sprite.texture.width, spriteRenderer.sprite.texture.height);
             // Resize leaves the texture unusable until Apply uploads it again.
             img2.Apply();
             Sprite sp = Sprite.Create(img2, new Rect(0, 0, img2.width, img2.height), new Vector2(0.5f, 0.5f));
@@ -40,7 +40,7 @@ public class tempScript : MonoBehaviour{
         {
             Image spriteRenderer = this.gameObject.GetComponent<Image>();
             // Forces img3 to 250x200, the same rect img1 uses.
-            img3.Resize((int)(250), (int)(200));
+            img3.Resize(250, 200);
             img3.Apply();
             Sprite sp = Sprite.Create(img3, new Rect(0, 0, img3.width, img3.height), new Vector2(0.5f, 0.5f));
             spriteRenderer.sprite = sp;

@@ -130,7 +130,7 @@ public static class Commands
     {
         GameObject prefab = Resources.Load(path) as GameObject;
         GameObject spawned = position.HasValue
-            ? (GameObject)UnityEngine.Object.Instantiate(prefab, position.Value, Quaternion.identity)
+            ? UnityEngine.Object.Instantiate(prefab, position.Value, Quaternion.identity)
             : (GameObject)UnityEngine.Object.Instantiate(prefab);
         return "spawned " + spawned.name;
     }
