@@ -80,7 +80,7 @@ public class EventHandlerHUD : SingletonForScripts<EventHandlerHUD>
         setPreyCount();
         ReferrerHandler();
         // Hides the loading image 3 seconds after Start.
-        Invoke("DisbaleAfter2Sec", 3);
+        Invoke("HideLoadingImage", 3);
     }
 
     //Called on pressing Transform Button
@@ -305,7 +305,7 @@ public class EventHandlerHUD : SingletonForScripts<EventHandlerHUD>
     }
 
     //Called to hide the loading image
-    void DisbaleAfter2Sec()
+    void HideLoadingImage()
     {
         MenuManager.loadingCalled = false;
         LoadingImage.SetActive(false);

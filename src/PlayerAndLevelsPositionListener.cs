@@ -14,9 +14,9 @@ public class PlayerAndLevelsPositionListener : MonoBehaviour {
        player = GameObject.FindWithTag("Player").transform;
        // The child index is the level number, so level 2 uses the third child. Children must be
        // ordered by level.
-       Transform temp_t = player_position_per_level[UserPrefs.currentLevel];
-       player.position = new Vector3(temp_t.position.x, temp_t.position.y, temp_t.position.z);
-       player.rotation = Quaternion.Euler(temp_t.eulerAngles.x, temp_t.eulerAngles.y, temp_t.eulerAngles.z);
+       Transform startPoint = player_position_per_level[UserPrefs.currentLevel];
+       player.position = startPoint.position;
+       player.rotation = Quaternion.Euler(startPoint.eulerAngles);
     }
 
     void GetPositions()

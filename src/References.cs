@@ -140,8 +140,8 @@ public class References : SingletonForScripts<References>
         AttachRigidbody(collide, 1.0f);
 
         collide.gameObject.GetComponent<Rigidbody>().AddForce(Objecttransform.forward * force, ForceMode.Impulse);
-        GameObject go1 = Instantiate(Resources.Load(effectPath), Objecttransform.position, Quaternion.identity) as GameObject;
-        Destroy(go1, 2);
+        GameObject effect = Instantiate(Resources.Load(effectPath), Objecttransform.position, Quaternion.identity) as GameObject;
+        Destroy(effect, 2);
         SingeltonBase<SoundManager>.Instance.playOtherSound(soundID);
         yield return new WaitForSeconds(0.1f);
         // Score follows the hit by 0.1 s and is skipped when no PointsManager sits on this object.
@@ -163,8 +163,8 @@ public class References : SingletonForScripts<References>
     public void ApplyCollisionEffectProps(Collider collide, string propName, int soundID, int force, Transform Objecttransform, string effectPath, Vector3 direction, bool addScore)
     {
 
-        GameObject go1 = Instantiate(Resources.Load(effectPath), Objecttransform.position, Quaternion.identity) as GameObject;
-        Destroy(go1, 2);
+        GameObject effect = Instantiate(Resources.Load(effectPath), Objecttransform.position, Quaternion.identity) as GameObject;
+        Destroy(effect, 2);
         SingeltonBase<SoundManager>.Instance.playOtherSound(soundID);
         AttachRigidbody(collide, 0.5f);
         collide.gameObject.GetComponent<Rigidbody>().AddForce(direction * force, ForceMode.Impulse);
@@ -426,8 +426,8 @@ public class References : SingletonForScripts<References>
 
     private void initMaleParts()
     {
-        GameObject go1 = Instantiate(Resources.Load("Effects/MaleParts"), tempEnemy.transform.position, Quaternion.identity) as GameObject;
-        Destroy(go1, 2);
+        GameObject effect = Instantiate(Resources.Load("Effects/MaleParts"), tempEnemy.transform.position, Quaternion.identity) as GameObject;
+        Destroy(effect, 2);
     }
 
     /// <summary>
@@ -514,8 +514,8 @@ public class References : SingletonForScripts<References>
         if (!collide.gameObject.GetComponent<Rigidbody>())
         {
             collide.gameObject.AddComponent<Rigidbody>();
-            Rigidbody temp_mass = collide.gameObject.GetComponent<Rigidbody>();
-            temp_mass.mass = mass;
+            Rigidbody body = collide.gameObject.GetComponent<Rigidbody>();
+            body.mass = mass;
         }
     }
     private void AttachRigidbody(Collider collide, float mass, float drag)
@@ -523,9 +523,9 @@ public class References : SingletonForScripts<References>
         if (!collide.gameObject.GetComponent<Rigidbody>())
         {
             collide.gameObject.AddComponent<Rigidbody>();
-            Rigidbody temp_mass = collide.gameObject.GetComponent<Rigidbody>();
-            temp_mass.mass = mass;
-            temp_mass.drag = drag;
+            Rigidbody body = collide.gameObject.GetComponent<Rigidbody>();
+            body.mass = mass;
+            body.drag = drag;
         }
     }
     private void AttachRigidbody(ControllerColliderHit collide)
@@ -540,8 +540,8 @@ public class References : SingletonForScripts<References>
         if (!collide.gameObject.GetComponent<Rigidbody>())
         {
             collide.gameObject.AddComponent<Rigidbody>();
-            Rigidbody temp_mass = collide.gameObject.GetComponent<Rigidbody>();
-            temp_mass.mass = mass;
+            Rigidbody body = collide.gameObject.GetComponent<Rigidbody>();
+            body.mass = mass;
         }
     }
     private void AttachRigidbody(ControllerColliderHit collide, float mass, float drag)
@@ -549,9 +549,9 @@ public class References : SingletonForScripts<References>
         if (!collide.gameObject.GetComponent<Rigidbody>())
         {
             collide.gameObject.AddComponent<Rigidbody>();
-            Rigidbody temp_mass = collide.gameObject.GetComponent<Rigidbody>();
-            temp_mass.mass = mass;
-            temp_mass.drag = drag;
+            Rigidbody body = collide.gameObject.GetComponent<Rigidbody>();
+            body.mass = mass;
+            body.drag = drag;
         }
     }
     #endregion
