@@ -2,7 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class RulesDialogsTests
+public class DialogsTests
 {
     static GameObject Paused()
     {

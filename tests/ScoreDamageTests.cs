@@ -28,7 +28,7 @@ static class Hits
     }
 }
 
-public class RulesScoreDamageTests
+public class ScoreDamageTests
 {
     [Theory]
     [InlineData(5, 8)]

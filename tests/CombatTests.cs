@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityStandardAssets.Utility;
 using Xunit;
 
-public class JobsCombatTests
+public class CombatTests
 {
     static int Count(string name)
     {

@@ -3,7 +3,7 @@ using UnityEngine.AI;
 using UnityEngine.UI;
 using Xunit;
 
-public class JobsWorldTests
+public class WorldTests
 {
     static float Apart(string a, Vector3 b)
     {

@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class RulesTutorialDetectionLevelsTests
+public class TutorialDetectionLevelsTests
 {
     static void Begin(int level, bool tutorialFinished = true)
     {

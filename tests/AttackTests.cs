@@ -4,7 +4,7 @@ using UnityEngine.AI;
 using UnityEngine.UI;
 using Xunit;
 
-public class JobsAttackTests
+public class AttackTests
 {
     static int Count(string name)
     {
