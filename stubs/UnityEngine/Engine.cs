@@ -12,7 +12,7 @@ namespace UnityEngine
     public static class Time
     {
         public static float time { get { return (float)Host.time; } }
-        public static float deltaTime { get; internal set; } = Host.FrameTime;
+        public static float deltaTime { get; internal set; } = (float)Host.FrameTime;
         public static float timeScale { get; set; } = 1f;
     }
 

@@ -8,7 +8,7 @@ namespace UnityEngine
 {
     public static class Host
     {
-        public const float FrameTime = 0.02f;
+        public const double FrameTime = 0.02;
         const double Slack = 1e-4;   // for float delays against the double clock
 
         internal sealed class Timer
@@ -97,14 +97,14 @@ namespace UnityEngine
 
         public static void Run(float seconds)
         {
-            for (int n = (int)Math.Round(seconds / 0.02); n > 0; n--) Step();
+            for (int n = (int)Math.Round(seconds / FrameTime); n > 0; n--) Step();
         }
 
         // One frame, in Unity's order. Paused (timeScale 0), FixedUpdate and physics do not run.
         public static void Step()
         {
             frame++;
-            double dt = 0.02 * Time.timeScale;
+            double dt = FrameTime * Time.timeScale;
             time += dt;
             Time.deltaTime = (float)dt;
             foreach (MonoBehaviour mb in Behaviours())
@@ -148,7 +148,7 @@ namespace UnityEngine
             time = 0;
             frame = 0;
             Time.timeScale = 1f;
-            Time.deltaTime = FrameTime;
+            Time.deltaTime = (float)FrameTime;
             Random.Reset();
             PlayerPrefs.Forget();
         }
