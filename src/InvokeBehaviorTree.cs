@@ -11,17 +11,17 @@ public class InvokeBehaviorTree : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
         // Only enemies that exist when this Start runs are frozen; anything spawned later is not.
-        GameObject[] zombies = GameObject.FindGameObjectsWithTag("Enemy");
+        GameObject[] enemies = GameObject.FindGameObjectsWithTag("Enemy");
 
-        foreach (GameObject zombieObject in zombies)
+        foreach (GameObject enemy in enemies)
         {
             // Every Enemy-tagged object needs an Animator and a NavMeshAgent here, since the
             // result is used without a null check.
-            zombieObject.GetComponent<Animator>().enabled = false;
-            zombieObject.GetComponent<UnityEngine.AI.NavMeshAgent>().enabled = false;
-            if (zombieObject.GetComponent<WanderingAI>())
+            enemy.GetComponent<Animator>().enabled = false;
+            enemy.GetComponent<UnityEngine.AI.NavMeshAgent>().enabled = false;
+            if (enemy.GetComponent<WanderingAI>())
             {
-                zombieObject.GetComponent<WanderingAI>().enabled = false;
+                enemy.GetComponent<WanderingAI>().enabled = false;
             }
         }
 

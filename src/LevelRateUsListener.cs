@@ -70,10 +70,9 @@ public class LevelRateUsListener : MonoBehaviour
         }
         else
         {
-            string fullString = name;
             // Star count is the last character of the name, e.g. "Star4" turns on Image1 to
             // Image4. A non-digit gives -1, so no toggles change.
-            int count = (int)char.GetNumericValue(fullString[fullString.Length - 1]);
+            int count = (int)char.GetNumericValue(name[name.Length - 1]);
             for (int i = 1; i <= count; i++)
             {
                 string image = "Image" + i.ToString();

@@ -16,10 +16,9 @@ public class RateUsContoller : MonoBehaviour
 
     public void BtnOnClick()
     {
-        string fullString = name;
         // Last character of the name sets the star count, e.g. "Star3" fills stars 1 to 3. A
         // non-digit gives -1, so nothing changes.
-        int count = (int)char.GetNumericValue(fullString[fullString.Length - 1]);
+        int count = (int)char.GetNumericValue(name[name.Length - 1]);
         for (int i = 1; i <= count; i++)
         {
             string image = "Image" + i.ToString();
